@@ -557,6 +557,7 @@ namespace GarsaVel
                 SelectFirmwareFile(sender, e);
                 if (!isUploading)
                 {
+                    bt.Enabled = true;
                     return;
                 }
                 EnterWriteStateOk = false;
@@ -572,6 +573,8 @@ namespace GarsaVel
                 }
                 else
                 {
+                    CloseFile();
+                    bt.Enabled = true;
                     return;
                 }
                 if (ReadFileBlock())
@@ -581,6 +584,8 @@ namespace GarsaVel
                 }
                 else
                 {
+                    CloseFile();
+                    bt.Enabled = true;
                     return;
                 }
                 // This rewinds the file so the whole file, including the header blocks, is sent in
@@ -601,6 +606,8 @@ namespace GarsaVel
                 DialogResult dr = MessageBox.Show(Options.upgradeConfirmMessage, Options.indQCApp22, MessageBoxButtons.OKCancel);
                 if (dr == DialogResult.Cancel)
                 {
+                    CloseFile();
+                    bt.Enabled = true;
                     return;
                 }
                 ControlBox = false;
@@ -650,10 +657,10 @@ namespace GarsaVel
                 try
                 {
                     time = 0;
-                    // Step is the number of 64-byte blocks per percent. Example: 640000 bytes is
-                    // 10000 blocks, so step is 100. A file under 6400 bytes gives step 0, and the
-                    // division throws, which ends the loop in the catch.
-                    step = (int)(fileObject.Length / 64) / 100;
+                    // Step is the number of 64-byte blocks, the last one maybe partly filled, so
+                    // the progress reaches 100 with the last block. Example: 640000 bytes is 10000
+                    // blocks, and block 5000 shows 50.
+                    step = (int)((fileObject.Length + 63) / 64);
                     ProgressStatus.Value = 0;
                     ProgressStatus.ProgressTextVisible = true;
                     ProgressStatus.Visible = true;
@@ -669,7 +676,7 @@ namespace GarsaVel
                         SendUSB();
                         WaitResponse();
                         time += 1;
-                        ProgressStatus.Value = time / step;
+                        ProgressStatus.Value = time * 100 / step;
                     }
 
                     CloseFile();
