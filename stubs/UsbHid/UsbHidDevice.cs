@@ -16,12 +16,9 @@ namespace UsbHid
         public event DisConnectedDelegate OnDisConnected;
 
         public DeviceInformation _deviceInformation = new DeviceInformation();
-        public readonly int VendorId, ProductId;
-
+        // There is one stand-in device, so the vendor and product ids pick nothing.
         public UsbHidDevice(int vid, int pid)
         {
-            VendorId = vid;
-            ProductId = pid;
         }
 
         public bool IsDeviceConnected { get; private set; }
