@@ -16,6 +16,7 @@ namespace UsbHid
         public event DisConnectedDelegate OnDisConnected;
 
         public DeviceInformation _deviceInformation = new DeviceInformation();
+
         // There is one stand-in device, so the vendor and product ids pick nothing.
         public UsbHidDevice(int vid, int pid)
         {
