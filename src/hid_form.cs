@@ -626,7 +626,8 @@ namespace GarsaVel
                 WaitResponse();
                 reflectionLabel1.Visible = false;
                 // If the device does not report ready after the mode switch, the prepare and
-                // restart pair is retried up to two more times before the tool exits.
+                // restart pair, with a new mode state query, is retried up to two more times
+                // before the tool exits.
                 if (!WriteProductOK)
                 {
                     EnterWriteStateOk = false;
@@ -635,6 +636,9 @@ namespace GarsaVel
                     EnterWriteStateOk = false;
                     AskRestart(sender, e);
                     WaitResponse();
+                    EnterWriteStateOk = false;
+                    AskModeState(sender, e);
+                    WaitResponse();
                     if (!WriteProductOK)
                     {
                         EnterWriteStateOk = false;
@@ -642,6 +646,9 @@ namespace GarsaVel
                         WaitResponse();
                         EnterWriteStateOk = false;
                         AskRestart(sender, e);
+                        WaitResponse();
+                        EnterWriteStateOk = false;
+                        AskModeState(sender, e);
                         WaitResponse();
                         if (!WriteProductOK)
                         {
@@ -683,6 +690,7 @@ namespace GarsaVel
                 }
                 catch (Exception)
                 {
+                    CloseFile();
                 }
 
                 // After the transfer, the app state query decides success.
@@ -777,8 +785,8 @@ namespace GarsaVel
         {
             string text = "";
             // The header block keeps its text length at byte 3 and its characters from byte 4
-            // onward.
-            for (int i = 4; i < recv44[3] + 4; i++)
+            // onward, up to the end of the block.
+            for (int i = 4; i < recv44[3] + 4 && i < recv44.Length; i++)
             {
                 text = text + (char)recv44[i];
             }

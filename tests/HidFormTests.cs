@@ -114,7 +114,10 @@ public class HidFormTests
     public void FirmwareHeaderBlocksGiveSourceAndVersion()
     {
         string path = Path.GetTempFileName();
-        File.WriteAllBytes(path, Frame(0x03, "").Concat(Frame(0x06, "HCM firmware")).Concat(Frame(0x07, "2.0.0")).ToArray());
+        // The last header's length byte says 255, more than the 61 text bytes that its block holds.
+        byte[] overlong = Frame(0x07, new string('9', 61));
+        overlong[2] = 0xFF;
+        File.WriteAllBytes(path, Frame(0x03, "").Concat(Frame(0x06, "HCM firmware")).Concat(Frame(0x07, "2.0.0")).Concat(overlong).ToArray());
         using (hid_form form = new hid_form())
         using (BinaryReader reader = new BinaryReader(File.OpenRead(path)))
         {
@@ -124,6 +127,8 @@ public class HidFormTests
             Assert.Equal("HCM firmware", Call(form, "GetBlockText"));
             Assert.True((bool)Call(form, "ReadFileBlock"));
             Assert.Equal("2.0.0", Call(form, "GetBlockText"));
+            Assert.True((bool)Call(form, "ReadFileBlock"));
+            Assert.Equal(new string('9', 61), Call(form, "GetBlockText"));
             Assert.False((bool)Call(form, "ReadFileBlock"));
         }
         File.Delete(path);
