@@ -131,31 +131,31 @@ namespace GarsaVel
                         CheckCpuResponse();
                         break;
                     case 1:
-                        GetROMOffsetSuccess();
+                        UpgradeModeReceived();
                         break;
                     case 2:
-                        QueryMessageReceived();
+                        RestartReceived();
                         break;
                     case 3:
-                        GetOffsetIndexSuccess();
+                        PrepareReceived();
                         break;
                     case 4:
-                        ReadDataSuccess();
+                        ModeStateReceived();
                         break;
                     case 5:
                         GetUFIDSuccess();
                         break;
                     case 6:
-                        DisConnectSuccess();
+                        DeviceNameReceived();
                         break;
                     case 7:
-                        ClearSectorSuccess();
+                        DeviceVersionReceived();
                         break;
                     case 8:
-                        ISPUplinkSucess();
+                        AppStateReceived();
                         break;
                     case 9:
-                        HCMDownLoadUplink();
+                        RunStateReceived();
                         break;
                     case 10:
                         ReturnFlashCRC();
@@ -230,7 +230,7 @@ namespace GarsaVel
             }
         }
 
-        void GetROMOffsetSuccess()
+        void UpgradeModeReceived()
         {
             if (receiveBuffer[3] == 0x01)
             {
@@ -242,7 +242,7 @@ namespace GarsaVel
             }
         }
 
-        void QueryMessageReceived()
+        void RestartReceived()
         {
         }
 
@@ -250,7 +250,7 @@ namespace GarsaVel
         /// A reply to the prepare request stops the busy animation and triggers a restart request
         /// at once.
         /// </summary>
-        void GetOffsetIndexSuccess()
+        void PrepareReceived()
         {
             ProgressStatus.Visible = false;
             IspProgresLabel.Visible = false;
@@ -258,7 +258,7 @@ namespace GarsaVel
             AskRestart(null, null);
         }
 
-        void ReadDataSuccess()
+        void ModeStateReceived()
         {
             if (receiveBuffer[3] == 0x01)
             {
@@ -277,7 +277,7 @@ namespace GarsaVel
         /// <summary>
         /// The payload is shown as the device name, one byte per character.
         /// </summary>
-        void DisConnectSuccess()
+        void DeviceNameReceived()
         {
             productstr = "";
             if (verhw())
@@ -294,7 +294,7 @@ namespace GarsaVel
         /// The payload is kept in copystr as the device version and is later compared with the
         /// file's version text.
         /// </summary>
-        void ClearSectorSuccess()
+        void DeviceVersionReceived()
         {
             copystr = "";
             if (verhw())
@@ -307,7 +307,7 @@ namespace GarsaVel
             }
         }
 
-        void ISPUplinkSucess()
+        void AppStateReceived()
         {
             if (receiveBuffer[3] == 0x01)
             {
@@ -323,7 +323,7 @@ namespace GarsaVel
             }
         }
 
-        void HCMDownLoadUplink()
+        void RunStateReceived()
         {
             if (receiveBuffer[3] == 0x01)
             {
