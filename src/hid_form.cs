@@ -18,15 +18,15 @@ namespace GarsaVel
         pageinfo[] pageBuff;
         bool Exit_progress = false;
         byte sendData = 0;
-        bool isUploading = false;
+        bool isFileOpen = false;
         FileStream fileObject;
         BinaryReader binaryRECV;
-        byte[] recv44;
-        string filepath = "", Verstr = "", productstr = "", copystr = "";
+        byte[] fileBlock;
+        string sourcestr = "", Verstr = "", productstr = "", deviceVerstr = "";
         string WriteStrFinal = "";
         long file_length, IDFile_length;
         int pageCounter;
-        bool CheckMCUOk = false, ReadCfgOk = false, WriteProductOK = false, FWCopyOK = false, WriteUFIDOK = false, EnterWriteStateOk = false;
+        bool CheckMCUOk = false, ReadCfgOk = false, ModeStateOk = false, AppStateOk = false, UpgradeModeOk = false, ReplyReceived = false;
 
         UsbHidDevice myUsbHidDevice = new UsbHidDevice(Options.USERVID, Options.USERPID);
         byte[] receiveBuffer, sendBuffer;
@@ -101,7 +101,7 @@ namespace GarsaVel
             {
                 lab_ID.Text = "Connected";
 
-                EnterWriteStateOk = true;
+                ReplyReceived = true;
             }
         }
 
@@ -166,7 +166,7 @@ namespace GarsaVel
             }
             // The flag is set after every report, whether or not the header or command is known,
             // so it means "a reply arrived" and not "the reply was valid".
-            EnterWriteStateOk = true;
+            ReplyReceived = true;
         }
 
         private bool verhw()
@@ -234,11 +234,11 @@ namespace GarsaVel
         {
             if (receiveBuffer[3] == 0x01)
             {
-                WriteUFIDOK = true;
+                UpgradeModeOk = true;
             }
             else
             {
-                WriteUFIDOK = false;
+                UpgradeModeOk = false;
             }
         }
 
@@ -262,11 +262,11 @@ namespace GarsaVel
         {
             if (receiveBuffer[3] == 0x01)
             {
-                WriteProductOK = true;
+                ModeStateOk = true;
             }
             else
             {
-                WriteProductOK = false;
+                ModeStateOk = false;
             }
         }
 
@@ -291,19 +291,19 @@ namespace GarsaVel
         }
 
         /// <summary>
-        /// The payload is kept in copystr as the device version and is later compared with the
-        /// file's version text.
+        /// The payload is kept in deviceVerstr as the device version and is later compared with
+        /// the file's version text.
         /// </summary>
         void DeviceVersionReceived()
         {
-            copystr = "";
+            deviceVerstr = "";
             if (verhw())
             {
                 for (int i = 3; i < receiveBuffer[2] + 3; i++)
                 {
-                    copystr = copystr + (char)receiveBuffer[i];
+                    deviceVerstr = deviceVerstr + (char)receiveBuffer[i];
                 }
-                lab_hwver.Text = copystr;
+                lab_hwver.Text = deviceVerstr;
             }
         }
 
@@ -311,13 +311,13 @@ namespace GarsaVel
         {
             if (receiveBuffer[3] == 0x01)
             {
-                FWCopyOK = true;
+                AppStateOk = true;
                 text_product.ForeColor = System.Drawing.Color.Navy;
                 text_product.Text = Options.appStateOkText;
             }
             else
             {
-                FWCopyOK = false;
+                AppStateOk = false;
                 text_product.ForeColor = System.Drawing.Color.Red;
                 text_product.Text = Options.appStateFailText;
             }
@@ -543,24 +543,24 @@ namespace GarsaVel
         void SelectControlTimer(object sender, System.EventArgs e)
         {
             bt.Enabled = false;
-            EnterWriteStateOk = false;
+            ReplyReceived = false;
             AskSerialNumber(sender, e);
             WaitResponse();
             if (CheckMCUOk)
             {
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskDeviceName(sender, e);
                 WaitResponse();
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskDeviceVersion(sender, e);
                 WaitResponse();
                 SelectFirmwareFile(sender, e);
-                if (!isUploading)
+                if (!isFileOpen)
                 {
                     bt.Enabled = true;
                     return;
                 }
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskAppState(sender, e);
                 WaitResponse();
                 // The first block is skipped. The source text comes from the second block and the
@@ -568,8 +568,8 @@ namespace GarsaVel
                 if (ReadFileBlock())
                 {
                     ReadFileBlock();
-                    filepath = GetBlockText();
-                    Text_1.Text = filepath;
+                    sourcestr = GetBlockText();
+                    Text_1.Text = sourcestr;
                 }
                 else
                 {
@@ -591,11 +591,11 @@ namespace GarsaVel
                 // This rewinds the file so the whole file, including the header blocks, is sent in
                 // the loop below.
                 fileObject.Seek(0, SeekOrigin.Begin);
-                if (FWCopyOK)
+                if (AppStateOk)
                 {
                     // The upload is skipped only when the device app state is OK and the file
                     // version equals the version the device reports.
-                    if (Verstr == copystr)
+                    if (Verstr == deviceVerstr)
                     {
                         CloseFile();
                         MessageBox.Show(Options.sameVersionMessage, Options.indQCApp22, MessageBoxButtons.OK);
@@ -611,46 +611,46 @@ namespace GarsaVel
                     return;
                 }
                 ControlBox = false;
-                FWCopyOK = false;
+                AppStateOk = false;
                 text_product.ForeColor = System.Drawing.Color.Red;
                 text_product.Text = Options.appStateFailText;
                 reflectionLabel1.Visible = true;
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskUpgradeMode(sender, e);
                 WaitResponse();
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskModeState(sender, e);
                 WaitResponse();
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskRestart(sender, e);
                 WaitResponse();
                 reflectionLabel1.Visible = false;
                 // If the device does not report ready after the mode switch, the prepare and
                 // restart pair, with a new mode state query, is retried up to two more times
                 // before the tool exits.
-                if (!WriteProductOK)
+                if (!ModeStateOk)
                 {
-                    EnterWriteStateOk = false;
+                    ReplyReceived = false;
                     AskPrepare(sender, e);
                     WaitResponse();
-                    EnterWriteStateOk = false;
+                    ReplyReceived = false;
                     AskRestart(sender, e);
                     WaitResponse();
-                    EnterWriteStateOk = false;
+                    ReplyReceived = false;
                     AskModeState(sender, e);
                     WaitResponse();
-                    if (!WriteProductOK)
+                    if (!ModeStateOk)
                     {
-                        EnterWriteStateOk = false;
+                        ReplyReceived = false;
                         AskPrepare(sender, e);
                         WaitResponse();
-                        EnterWriteStateOk = false;
+                        ReplyReceived = false;
                         AskRestart(sender, e);
                         WaitResponse();
-                        EnterWriteStateOk = false;
+                        ReplyReceived = false;
                         AskModeState(sender, e);
                         WaitResponse();
-                        if (!WriteProductOK)
+                        if (!ModeStateOk)
                         {
                             CloseFile();
                             MessageBox.Show(Options.indQCApp52, Options.indQCApp22, MessageBoxButtons.OK);
@@ -677,9 +677,9 @@ namespace GarsaVel
                     {
                         // Byte 0 is reset to 0 as the report ID before the buffer is sent. Each
                         // block waits for one reply before the next is read.
-                        recv44[0] = 0x00;
-                        sendBuffer = recv44;
-                        EnterWriteStateOk = false;
+                        fileBlock[0] = 0x00;
+                        sendBuffer = fileBlock;
+                        ReplyReceived = false;
                         SendUSB();
                         WaitResponse();
                         time += 1;
@@ -695,19 +695,19 @@ namespace GarsaVel
 
                 // After the transfer, the app state query decides success.
                 ControlBox = true;
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskAppState(sender, e);
                 WaitResponse();
-                if (!FWCopyOK)
+                if (!AppStateOk)
                 {
                     MessageBox.Show(Options.indQCApp54, Options.indQCApp22, MessageBoxButtons.OK);
                 }
                 else
                 {
-                    EnterWriteStateOk = false;
+                    ReplyReceived = false;
                     AskDeviceName(sender, e);
                     WaitResponse();
-                    EnterWriteStateOk = false;
+                    ReplyReceived = false;
                     AskDeviceVersion(sender, e);
                     WaitResponse();
                     // These two requests are sent without waiting for a reply, just before the
@@ -724,13 +724,13 @@ namespace GarsaVel
 
         #region function
         /// <summary>
-        /// This spins the UI thread until FindHead sets EnterWriteStateOk, which happens for any
+        /// This spins the UI thread until FindHead sets ReplyReceived, which happens for any
         /// received report, even an unrecognised one. Callers must clear the flag before sending,
         /// or the wait returns at once.
         /// </summary>
         private void WaitResponse()
         {
-            while (!EnterWriteStateOk)
+            while (!ReplyReceived)
             {
                 if (Exit_progress == true)
                 {
@@ -743,7 +743,7 @@ namespace GarsaVel
 
         private void SelectFirmwareFile(object sender, EventArgs e)
         {
-            isUploading = false;
+            isFileOpen = false;
             OpenFileclick.FileName = "";
             OpenFileclick.Filter = Options.firmwareFileFilter;
             OpenFileclick.FilterIndex = 1;
@@ -752,7 +752,7 @@ namespace GarsaVel
             {
                 fileObject = new FileStream(OpenFileclick.FileName, FileMode.Open, FileAccess.Read);
                 binaryRECV = new BinaryReader(fileObject);
-                isUploading = true;
+                isFileOpen = true;
             }
         }
 
@@ -762,10 +762,10 @@ namespace GarsaVel
         /// </summary>
         private bool ReadFileBlock()
         {
-            recv44 = new byte[65];
+            fileBlock = new byte[65];
             try
             {
-                int numBytes = binaryRECV.Read(recv44, 1, 64);
+                int numBytes = binaryRECV.Read(fileBlock, 1, 64);
                 if (numBytes > 0)
                 {
                     return true;
@@ -775,7 +775,7 @@ namespace GarsaVel
             {
                 binaryRECV.Close();
                 fileObject.Close();
-                isUploading = false;
+                isFileOpen = false;
                 return false;
             }
             return false;
@@ -786,20 +786,20 @@ namespace GarsaVel
             string text = "";
             // The header block keeps its text length at byte 3 and its characters from byte 4
             // onward, up to the end of the block.
-            for (int i = 4; i < recv44[3] + 4 && i < recv44.Length; i++)
+            for (int i = 4; i < fileBlock[3] + 4 && i < fileBlock.Length; i++)
             {
-                text = text + (char)recv44[i];
+                text = text + (char)fileBlock[i];
             }
             return text;
         }
 
         private void CloseFile()
         {
-            if (isUploading)
+            if (isFileOpen)
             {
                 binaryRECV.Close();
                 fileObject.Close();
-                isUploading = false;
+                isFileOpen = false;
             }
         }
 
@@ -924,20 +924,20 @@ namespace GarsaVel
                 myUsbHidDevice.DataReceived += new UsbHidDevice.DataReceivedDelegate(Data_has_been_Received);
                 myUsbHidDevice.OnConnected += new UsbHidDevice.ConnectedDelegate(connected);
                 myUsbHidDevice.OnDisConnected += new UsbHidDevice.DisConnectedDelegate(Disconnected);
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskSerialNumber(null, null);
                 WaitResponse();
                 if (!CheckMCUOk)
                 {
                     return;
                 }
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskDeviceName(null, null);
                 WaitResponse();
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskDeviceVersion(null, null);
                 WaitResponse();
-                EnterWriteStateOk = false;
+                ReplyReceived = false;
                 AskAppState(null, null);
                 WaitResponse();
                 lab_ID.Text = "Connected";
