@@ -33,7 +33,7 @@ namespace GarsaVel
 
         private System.ComponentModel.IContainer components = null;
         private System.Windows.Forms.GroupBox groupBox1;
-        private System.Windows.Forms.Button bt;
+        private System.Windows.Forms.Button startButton;
         private System.Windows.Forms.GroupBox groupBox2;
         private System.Windows.Forms.TextBox lab_drivername;
         private System.Windows.Forms.TextBox lab_DriverV;
@@ -540,9 +540,9 @@ namespace GarsaVel
         #endregion
 
         #region threads
-        void SelectControlTimer(object sender, System.EventArgs e)
+        void startButton_Click(object sender, System.EventArgs e)
         {
-            bt.Enabled = false;
+            startButton.Enabled = false;
             ReplyReceived = false;
             AskSerialNumber(sender, e);
             WaitResponse();
@@ -557,7 +557,7 @@ namespace GarsaVel
                 SelectFirmwareFile(sender, e);
                 if (!isFileOpen)
                 {
-                    bt.Enabled = true;
+                    startButton.Enabled = true;
                     return;
                 }
                 ReplyReceived = false;
@@ -574,7 +574,7 @@ namespace GarsaVel
                 else
                 {
                     CloseFile();
-                    bt.Enabled = true;
+                    startButton.Enabled = true;
                     return;
                 }
                 if (ReadFileBlock())
@@ -585,7 +585,7 @@ namespace GarsaVel
                 else
                 {
                     CloseFile();
-                    bt.Enabled = true;
+                    startButton.Enabled = true;
                     return;
                 }
                 // This rewinds the file so the whole file, including the header blocks, is sent in
@@ -599,7 +599,7 @@ namespace GarsaVel
                     {
                         CloseFile();
                         MessageBox.Show(Options.sameVersionMessage, Options.indQCApp22, MessageBoxButtons.OK);
-                        bt.Enabled = true;
+                        startButton.Enabled = true;
                         return;
                     }
                 }
@@ -607,7 +607,7 @@ namespace GarsaVel
                 if (dr == DialogResult.Cancel)
                 {
                     CloseFile();
-                    bt.Enabled = true;
+                    startButton.Enabled = true;
                     return;
                 }
                 ControlBox = false;
@@ -896,7 +896,7 @@ namespace GarsaVel
             MessageBox.Show(message, caption, MessageBoxButtons.OK);
         }
 
-        private void HidDemoOnClosed(object sender, FormClosedEventArgs e)
+        private void hid_form_FormClosed(object sender, FormClosedEventArgs e)
         {
             try
             {
@@ -915,7 +915,7 @@ namespace GarsaVel
         /// in order. Each step waits for its reply, and an unregistered serial stops before the
         /// name request.
         /// </summary>
-        private void getappdatabin(object sender, EventArgs e)
+        private void hid_form_Load(object sender, EventArgs e)
         {
             if (myUsbHidDevice.Connect())
             {
@@ -1000,7 +1000,7 @@ namespace GarsaVel
             this.RecvStatus = new System.Windows.Forms.Label();
             this.Text_2 = new System.Windows.Forms.TextBox();
             this.Text_1 = new System.Windows.Forms.TextBox();
-            this.bt = new System.Windows.Forms.Button();
+            this.startButton = new System.Windows.Forms.Button();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.reflectionLabel1 = new DevComponents.DotNetBar.Controls.ReflectionLabel();
             this.FWcheck_3 = new System.Windows.Forms.Label();
@@ -1030,7 +1030,7 @@ namespace GarsaVel
             this.groupBox1.Controls.Add(this.RecvStatus);
             this.groupBox1.Controls.Add(this.Text_2);
             this.groupBox1.Controls.Add(this.Text_1);
-            this.groupBox1.Controls.Add(this.bt);
+            this.groupBox1.Controls.Add(this.startButton);
             this.groupBox1.ForeColor = System.Drawing.Color.Navy;
             this.groupBox1.Location = new System.Drawing.Point(55, 226);
             this.groupBox1.Name = "groupBox1";
@@ -1077,15 +1077,15 @@ namespace GarsaVel
             this.Text_1.Size = new System.Drawing.Size(355, 21);
             this.Text_1.TabIndex = 0;
             // 
-            // bt
+            // startButton
             // 
-            this.bt.Location = new System.Drawing.Point(153, 139);
-            this.bt.Name = "bt";
-            this.bt.Size = new System.Drawing.Size(64, 72);
-            this.bt.TabIndex = 0;
-            this.bt.Text = "Start";
-            this.bt.UseVisualStyleBackColor = true;
-            this.bt.Click += new System.EventHandler(this.SelectControlTimer);
+            this.startButton.Location = new System.Drawing.Point(153, 139);
+            this.startButton.Name = "startButton";
+            this.startButton.Size = new System.Drawing.Size(64, 72);
+            this.startButton.TabIndex = 0;
+            this.startButton.Text = "Start";
+            this.startButton.UseVisualStyleBackColor = true;
+            this.startButton.Click += new System.EventHandler(this.startButton_Click);
             // 
             // groupBox2
             // 
@@ -1313,8 +1313,8 @@ namespace GarsaVel
             this.Name = "hid_form";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = " Flashing tool ";
-            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.HidDemoOnClosed);
-            this.Load += new System.EventHandler(this.getappdatabin);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.hid_form_FormClosed);
+            this.Load += new System.EventHandler(this.hid_form_Load);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.groupBox2.ResumeLayout(false);
