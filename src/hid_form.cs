@@ -40,22 +40,22 @@ namespace GarsaVel
         private System.Windows.Forms.Label HWver;
         private System.Windows.Forms.TextBox lab_bootv;
         private System.Windows.Forms.OpenFileDialog OpenFileclick;
-        private System.Windows.Forms.TextBox text_product;
+        private System.Windows.Forms.TextBox text_appstate;
         private System.Windows.Forms.TextBox lab_hwver;
-        internal System.Windows.Forms.Label RecvUploadStatus;
-        internal System.Windows.Forms.Label RecvStatus;
-        private System.Windows.Forms.TextBox Text_2;
-        private System.Windows.Forms.TextBox Text_1;
+        internal System.Windows.Forms.Label VersionLabel;
+        internal System.Windows.Forms.Label SourceLabel;
+        private System.Windows.Forms.TextBox text_version;
+        private System.Windows.Forms.TextBox text_source;
         internal System.Windows.Forms.Label IspProgresLabel;
         private DevComponents.DotNetBar.Controls.CircularProgress ProgressStatus;
         private System.Windows.Forms.Timer timeCounter1;
-        internal System.Windows.Forms.Label ProductType;
+        internal System.Windows.Forms.Label BootLoaderLabel;
         internal System.Windows.Forms.Label labelX14;
         internal System.Windows.Forms.Label labelX13;
-        internal System.Windows.Forms.Label ProducIDtlabel2222;
+        internal System.Windows.Forms.Label SerialNumberLabel;
         private DevComponents.DotNetBar.Controls.ReflectionLabel reflectionLabel2;
-        private System.Windows.Forms.TextBox lab_ID;
-        internal System.Windows.Forms.Label FWcheck_3;
+        private System.Windows.Forms.TextBox lab_connection;
+        internal System.Windows.Forms.Label ProductTypeLabel;
         private DevComponents.DotNetBar.Controls.ReflectionLabel reflectionLabel1;
 
         #region initialization
@@ -72,7 +72,7 @@ namespace GarsaVel
         /// </summary>
         public void Data_has_been_Received(byte[] buffer)
         {
-            if (this.Text_1.InvokeRequired)
+            if (this.text_source.InvokeRequired)
             {
                 DataReceivedCallback d = new DataReceivedCallback(Data_has_been_Received);
                 this.Invoke(d, new object[] { buffer });
@@ -92,14 +92,14 @@ namespace GarsaVel
 
         public void connected()
         {
-            if (this.Text_1.InvokeRequired)
+            if (this.text_source.InvokeRequired)
             {
                 ConnectedCallback d = new ConnectedCallback(connected);
                 this.Invoke(d);
             }
             else
             {
-                lab_ID.Text = "Connected";
+                lab_connection.Text = "Connected";
 
                 ReplyReceived = true;
             }
@@ -107,14 +107,14 @@ namespace GarsaVel
 
         public void Disconnected()
         {
-            if (this.Text_1.InvokeRequired)
+            if (this.text_source.InvokeRequired)
             {
                 DisconnectedCallback d = new DisconnectedCallback(Disconnected);
                 this.Invoke(d);
             }
             else
             {
-                lab_ID.Text = "Disconnected";
+                lab_connection.Text = "Disconnected";
             }
         }
         #endregion
@@ -312,14 +312,14 @@ namespace GarsaVel
             if (receiveBuffer[3] == 0x01)
             {
                 AppStateOk = true;
-                text_product.ForeColor = System.Drawing.Color.Navy;
-                text_product.Text = Options.appStateOkText;
+                text_appstate.ForeColor = System.Drawing.Color.Navy;
+                text_appstate.Text = Options.appStateOkText;
             }
             else
             {
                 AppStateOk = false;
-                text_product.ForeColor = System.Drawing.Color.Red;
-                text_product.Text = Options.appStateFailText;
+                text_appstate.ForeColor = System.Drawing.Color.Red;
+                text_appstate.Text = Options.appStateFailText;
             }
         }
 
@@ -569,7 +569,7 @@ namespace GarsaVel
                 {
                     ReadFileBlock();
                     sourcestr = GetBlockText();
-                    Text_1.Text = sourcestr;
+                    text_source.Text = sourcestr;
                 }
                 else
                 {
@@ -580,7 +580,7 @@ namespace GarsaVel
                 if (ReadFileBlock())
                 {
                     Verstr = GetBlockText();
-                    Text_2.Text = Verstr;
+                    text_version.Text = Verstr;
                 }
                 else
                 {
@@ -612,8 +612,8 @@ namespace GarsaVel
                 }
                 ControlBox = false;
                 AppStateOk = false;
-                text_product.ForeColor = System.Drawing.Color.Red;
-                text_product.Text = Options.appStateFailText;
+                text_appstate.ForeColor = System.Drawing.Color.Red;
+                text_appstate.Text = Options.appStateFailText;
                 reflectionLabel1.Visible = true;
                 ReplyReceived = false;
                 AskUpgradeMode(sender, e);
@@ -940,7 +940,7 @@ namespace GarsaVel
                 ReplyReceived = false;
                 AskAppState(null, null);
                 WaitResponse();
-                lab_ID.Text = "Connected";
+                lab_connection.Text = "Connected";
             }
             else
             {
@@ -996,21 +996,21 @@ namespace GarsaVel
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(hid_form));
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.RecvUploadStatus = new System.Windows.Forms.Label();
-            this.RecvStatus = new System.Windows.Forms.Label();
-            this.Text_2 = new System.Windows.Forms.TextBox();
-            this.Text_1 = new System.Windows.Forms.TextBox();
+            this.VersionLabel = new System.Windows.Forms.Label();
+            this.SourceLabel = new System.Windows.Forms.Label();
+            this.text_version = new System.Windows.Forms.TextBox();
+            this.text_source = new System.Windows.Forms.TextBox();
             this.startButton = new System.Windows.Forms.Button();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.reflectionLabel1 = new DevComponents.DotNetBar.Controls.ReflectionLabel();
-            this.FWcheck_3 = new System.Windows.Forms.Label();
-            this.lab_ID = new System.Windows.Forms.TextBox();
-            this.ProductType = new System.Windows.Forms.Label();
+            this.ProductTypeLabel = new System.Windows.Forms.Label();
+            this.lab_connection = new System.Windows.Forms.TextBox();
+            this.BootLoaderLabel = new System.Windows.Forms.Label();
             this.IspProgresLabel = new System.Windows.Forms.Label();
             this.labelX14 = new System.Windows.Forms.Label();
             this.labelX13 = new System.Windows.Forms.Label();
-            this.ProducIDtlabel2222 = new System.Windows.Forms.Label();
-            this.text_product = new System.Windows.Forms.TextBox();
+            this.SerialNumberLabel = new System.Windows.Forms.Label();
+            this.text_appstate = new System.Windows.Forms.TextBox();
             this.HWver = new System.Windows.Forms.Label();
             this.lab_hwver = new System.Windows.Forms.TextBox();
             this.lab_bootv = new System.Windows.Forms.TextBox();
@@ -1026,10 +1026,10 @@ namespace GarsaVel
             // 
             // groupBox1
             // 
-            this.groupBox1.Controls.Add(this.RecvUploadStatus);
-            this.groupBox1.Controls.Add(this.RecvStatus);
-            this.groupBox1.Controls.Add(this.Text_2);
-            this.groupBox1.Controls.Add(this.Text_1);
+            this.groupBox1.Controls.Add(this.VersionLabel);
+            this.groupBox1.Controls.Add(this.SourceLabel);
+            this.groupBox1.Controls.Add(this.text_version);
+            this.groupBox1.Controls.Add(this.text_source);
             this.groupBox1.Controls.Add(this.startButton);
             this.groupBox1.ForeColor = System.Drawing.Color.Navy;
             this.groupBox1.Location = new System.Drawing.Point(55, 226);
@@ -1039,43 +1039,43 @@ namespace GarsaVel
             this.groupBox1.TabStop = false;
             this.groupBox1.Text = "Download";
             // 
-            // RecvUploadStatus
+            // VersionLabel
             // 
-            this.RecvUploadStatus.AutoSize = true;
-            this.RecvUploadStatus.Location = new System.Drawing.Point(3, 102);
-            this.RecvUploadStatus.Name = "RecvUploadStatus";
-            this.RecvUploadStatus.Size = new System.Drawing.Size(43, 12);
-            this.RecvUploadStatus.TabIndex = 3;
-            this.RecvUploadStatus.Text = "Version";
+            this.VersionLabel.AutoSize = true;
+            this.VersionLabel.Location = new System.Drawing.Point(3, 102);
+            this.VersionLabel.Name = "VersionLabel";
+            this.VersionLabel.Size = new System.Drawing.Size(43, 12);
+            this.VersionLabel.TabIndex = 3;
+            this.VersionLabel.Text = "Version";
             // 
-            // RecvStatus
+            // SourceLabel
             // 
-            this.RecvStatus.AutoSize = true;
-            this.RecvStatus.Location = new System.Drawing.Point(5, 59);
-            this.RecvStatus.Name = "RecvStatus";
-            this.RecvStatus.Size = new System.Drawing.Size(41, 12);
-            this.RecvStatus.TabIndex = 2;
-            this.RecvStatus.Text = "Source";
+            this.SourceLabel.AutoSize = true;
+            this.SourceLabel.Location = new System.Drawing.Point(5, 59);
+            this.SourceLabel.Name = "SourceLabel";
+            this.SourceLabel.Size = new System.Drawing.Size(41, 12);
+            this.SourceLabel.TabIndex = 2;
+            this.SourceLabel.Text = "Source";
             // 
-            // Text_2
+            // text_version
             // 
-            this.Text_2.BackColor = System.Drawing.SystemColors.ButtonHighlight;
-            this.Text_2.ForeColor = System.Drawing.Color.Navy;
-            this.Text_2.Location = new System.Drawing.Point(7, 117);
-            this.Text_2.Name = "Text_2";
-            this.Text_2.ReadOnly = true;
-            this.Text_2.Size = new System.Drawing.Size(355, 21);
-            this.Text_2.TabIndex = 1;
+            this.text_version.BackColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.text_version.ForeColor = System.Drawing.Color.Navy;
+            this.text_version.Location = new System.Drawing.Point(7, 117);
+            this.text_version.Name = "text_version";
+            this.text_version.ReadOnly = true;
+            this.text_version.Size = new System.Drawing.Size(355, 21);
+            this.text_version.TabIndex = 1;
             // 
-            // Text_1
+            // text_source
             // 
-            this.Text_1.BackColor = System.Drawing.SystemColors.ButtonHighlight;
-            this.Text_1.ForeColor = System.Drawing.Color.Navy;
-            this.Text_1.Location = new System.Drawing.Point(7, 73);
-            this.Text_1.Name = "Text_1";
-            this.Text_1.ReadOnly = true;
-            this.Text_1.Size = new System.Drawing.Size(355, 21);
-            this.Text_1.TabIndex = 0;
+            this.text_source.BackColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.text_source.ForeColor = System.Drawing.Color.Navy;
+            this.text_source.Location = new System.Drawing.Point(7, 73);
+            this.text_source.Name = "text_source";
+            this.text_source.ReadOnly = true;
+            this.text_source.Size = new System.Drawing.Size(355, 21);
+            this.text_source.TabIndex = 0;
             // 
             // startButton
             // 
@@ -1090,14 +1090,14 @@ namespace GarsaVel
             // groupBox2
             // 
             this.groupBox2.Controls.Add(this.reflectionLabel1);
-            this.groupBox2.Controls.Add(this.FWcheck_3);
-            this.groupBox2.Controls.Add(this.lab_ID);
-            this.groupBox2.Controls.Add(this.ProductType);
+            this.groupBox2.Controls.Add(this.ProductTypeLabel);
+            this.groupBox2.Controls.Add(this.lab_connection);
+            this.groupBox2.Controls.Add(this.BootLoaderLabel);
             this.groupBox2.Controls.Add(this.IspProgresLabel);
             this.groupBox2.Controls.Add(this.labelX14);
             this.groupBox2.Controls.Add(this.labelX13);
-            this.groupBox2.Controls.Add(this.ProducIDtlabel2222);
-            this.groupBox2.Controls.Add(this.text_product);
+            this.groupBox2.Controls.Add(this.SerialNumberLabel);
+            this.groupBox2.Controls.Add(this.text_appstate);
             this.groupBox2.Controls.Add(this.lab_hwver);
             this.groupBox2.Controls.Add(this.ProgressStatus);
             this.groupBox2.Controls.Add(this.HWver);
@@ -1127,34 +1127,34 @@ namespace GarsaVel
             this.reflectionLabel1.Text = "Source:";
             this.reflectionLabel1.Visible = false;
             // 
-            // FWcheck_3
+            // ProductTypeLabel
             // 
-            this.FWcheck_3.AutoSize = true;
-            this.FWcheck_3.Location = new System.Drawing.Point(7, 30);
-            this.FWcheck_3.Name = "FWcheck_3";
-            this.FWcheck_3.Size = new System.Drawing.Size(77, 12);
-            this.FWcheck_3.TabIndex = 30;
-            this.FWcheck_3.Text = "Product Type";
+            this.ProductTypeLabel.AutoSize = true;
+            this.ProductTypeLabel.Location = new System.Drawing.Point(7, 30);
+            this.ProductTypeLabel.Name = "ProductTypeLabel";
+            this.ProductTypeLabel.Size = new System.Drawing.Size(77, 12);
+            this.ProductTypeLabel.TabIndex = 30;
+            this.ProductTypeLabel.Text = "Product Type";
             // 
-            // lab_ID
+            // lab_connection
             // 
-            this.lab_ID.BackColor = System.Drawing.SystemColors.ButtonHighlight;
-            this.lab_ID.ForeColor = System.Drawing.Color.Navy;
-            this.lab_ID.Location = new System.Drawing.Point(195, 24);
-            this.lab_ID.Name = "lab_ID";
-            this.lab_ID.ReadOnly = true;
-            this.lab_ID.Size = new System.Drawing.Size(165, 21);
-            this.lab_ID.TabIndex = 29;
-            this.lab_ID.Text = "Disconnected";
+            this.lab_connection.BackColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.lab_connection.ForeColor = System.Drawing.Color.Navy;
+            this.lab_connection.Location = new System.Drawing.Point(195, 24);
+            this.lab_connection.Name = "lab_connection";
+            this.lab_connection.ReadOnly = true;
+            this.lab_connection.Size = new System.Drawing.Size(165, 21);
+            this.lab_connection.TabIndex = 29;
+            this.lab_connection.Text = "Disconnected";
             // 
-            // ProductType
+            // BootLoaderLabel
             // 
-            this.ProductType.AutoSize = true;
-            this.ProductType.Location = new System.Drawing.Point(7, 49);
-            this.ProductType.Name = "ProductType";
-            this.ProductType.Size = new System.Drawing.Size(83, 12);
-            this.ProductType.TabIndex = 28;
-            this.ProductType.Text = "Boot Loader(V)";
+            this.BootLoaderLabel.AutoSize = true;
+            this.BootLoaderLabel.Location = new System.Drawing.Point(7, 49);
+            this.BootLoaderLabel.Name = "BootLoaderLabel";
+            this.BootLoaderLabel.Size = new System.Drawing.Size(83, 12);
+            this.BootLoaderLabel.TabIndex = 28;
+            this.BootLoaderLabel.Text = "Boot Loader(V)";
             // 
             // IspProgresLabel
             // 
@@ -1187,26 +1187,26 @@ namespace GarsaVel
             this.labelX13.TabIndex = 25;
             this.labelX13.Text = "Source";
             // 
-            // ProducIDtlabel2222
+            // SerialNumberLabel
             // 
-            this.ProducIDtlabel2222.AutoSize = true;
-            this.ProducIDtlabel2222.Location = new System.Drawing.Point(7, 83);
-            this.ProducIDtlabel2222.Name = "ProducIDtlabel2222";
-            this.ProducIDtlabel2222.Size = new System.Drawing.Size(77, 12);
-            this.ProducIDtlabel2222.TabIndex = 24;
-            this.ProducIDtlabel2222.Text = "Serial Number";
+            this.SerialNumberLabel.AutoSize = true;
+            this.SerialNumberLabel.Location = new System.Drawing.Point(7, 83);
+            this.SerialNumberLabel.Name = "SerialNumberLabel";
+            this.SerialNumberLabel.Size = new System.Drawing.Size(77, 12);
+            this.SerialNumberLabel.TabIndex = 24;
+            this.SerialNumberLabel.Text = "Serial Number";
             // 
-            // text_product
+            // text_appstate
             // 
-            this.text_product.BackColor = System.Drawing.SystemColors.ButtonHighlight;
-            this.text_product.Font = new System.Drawing.Font("SimHei", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
-            this.text_product.ForeColor = System.Drawing.Color.Navy;
-            this.text_product.Location = new System.Drawing.Point(195, 78);
-            this.text_product.Name = "text_product";
-            this.text_product.ReadOnly = true;
-            this.text_product.Size = new System.Drawing.Size(165, 21);
-            this.text_product.TabIndex = 23;
-            this.text_product.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            this.text_appstate.BackColor = System.Drawing.SystemColors.ButtonHighlight;
+            this.text_appstate.Font = new System.Drawing.Font("SimHei", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(134)));
+            this.text_appstate.ForeColor = System.Drawing.Color.Navy;
+            this.text_appstate.Location = new System.Drawing.Point(195, 78);
+            this.text_appstate.Name = "text_appstate";
+            this.text_appstate.ReadOnly = true;
+            this.text_appstate.Size = new System.Drawing.Size(165, 21);
+            this.text_appstate.TabIndex = 23;
+            this.text_appstate.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             // 
             // HWver
             // 

@@ -80,7 +80,7 @@ public class HidFormTests
             Call(form, "AskAppState", null, null);
             Assert.Equal(HcmDevice.Name, Field<TextBox>(form, "lab_drivername").Text);
             Assert.Equal(HcmDevice.Version, Field<TextBox>(form, "lab_hwver").Text);
-            Assert.Equal(Options.appStateOkText, Field<TextBox>(form, "text_product").Text);
+            Assert.Equal(Options.appStateOkText, Field<TextBox>(form, "text_appstate").Text);
 
             form.Data_has_been_Received(new byte[] { 0xA5, 0x06, 0x01, (byte)'X', 0x00, 0, 0, 0 });
             Assert.Equal(HcmDevice.Name, Field<TextBox>(form, "lab_drivername").Text);
