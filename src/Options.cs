@@ -20,11 +20,11 @@ namespace GarsaVel
         public const string appStateFailText = "No valid application";
         public const string sameVersionMessage = "The device already runs this firmware version.";
         public const string upgradeConfirmMessage = "Write the selected firmware to the device?";
-        public const string indQCApp52 = "The device did not enter upgrade mode.";
-        public const string indQCApp53 = "Upgrading...";
-        public const string indQCApp54 = "The upgrade failed: the device reports no valid application.";
-        public const string indQCApp55 = "Upgrade done";
-        public const string indQCApp56 = "The upgrade succeeded. The tool will now close.";
+        public const string modeSwitchFailMessage = "The device did not enter upgrade mode.";
+        public const string upgradingText = "Upgrading...";
+        public const string upgradeFailMessage = "The upgrade failed: the device reports no valid application.";
+        public const string upgradeDoneText = "Upgrade done";
+        public const string upgradeSuccessMessage = "The upgrade succeeded. The tool will now close.";
         public const string connectFailMessage = "No HCM device found. Connect the device, then start the tool again.";
         public const string errorMessageHead = "Error: ";
         public const string errorFormText = "\nForm: ";

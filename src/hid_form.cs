@@ -653,7 +653,7 @@ namespace GarsaVel
                         if (!ModeStateOk)
                         {
                             CloseFile();
-                            MessageBox.Show(Options.indQCApp52, Options.indQCApp22, MessageBoxButtons.OK);
+                            MessageBox.Show(Options.modeSwitchFailMessage, Options.indQCApp22, MessageBoxButtons.OK);
                             Application.Exit();
                             return;
                         }
@@ -671,7 +671,7 @@ namespace GarsaVel
                     ProgressStatus.Value = 0;
                     ProgressStatus.ProgressTextVisible = true;
                     ProgressStatus.Visible = true;
-                    IspProgresLabel.Text = Options.indQCApp53;
+                    IspProgresLabel.Text = Options.upgradingText;
                     IspProgresLabel.Visible = true;
                     while (ReadFileBlock())
                     {
@@ -700,7 +700,7 @@ namespace GarsaVel
                 WaitResponse();
                 if (!AppStateOk)
                 {
-                    MessageBox.Show(Options.indQCApp54, Options.indQCApp22, MessageBoxButtons.OK);
+                    MessageBox.Show(Options.upgradeFailMessage, Options.indQCApp22, MessageBoxButtons.OK);
                 }
                 else
                 {
@@ -714,8 +714,8 @@ namespace GarsaVel
                     // tool exits.
                     AskRunState(sender, e);
                     AskModeState(sender, e);
-                    IspProgresLabel.Text = Options.indQCApp55;
-                    MessageBox.Show(Options.indQCApp56, Options.indQCApp22, MessageBoxButtons.OK);
+                    IspProgresLabel.Text = Options.upgradeDoneText;
+                    MessageBox.Show(Options.upgradeSuccessMessage, Options.indQCApp22, MessageBoxButtons.OK);
                     Application.Exit();
                 }
             }
