@@ -892,8 +892,7 @@ namespace GarsaVel
         internal static void handleEx(string mtdName, Exception ex)
         {
             string message = Options.errorMessageHead + ex.Message + Options.errorFormText + mtdName + Options.errorMethodText + ex.TargetSite.Name;
-            string caption = Options.errorCaption;
-            MessageBox.Show(message, caption, MessageBoxButtons.OK);
+            MessageBox.Show(message, Options.errorCaption, MessageBoxButtons.OK);
         }
 
         private void hid_form_FormClosed(object sender, FormClosedEventArgs e)
